@@ -139,6 +139,8 @@ public class Movement : MonoBehaviour {
         GameController.instance.TakePole();
 
         PoolForPoles.instance.Destroy(nearPole);
+        // A pole given back sends no OnTriggerExit, so it is no longer near.
+        nearPole = null;
     }
 
     public void StartDay() {
