@@ -104,6 +104,7 @@ public class LevelTests : EngineTest {
         l.player.transform.position = new Vector3(10, 0, 6);
         l.player.gameObject.SendMessage("OnTriggerEnter", l.trackerItem.GetComponent<Collider>());
         Tracker tracker = Object.FindObjectOfType<Tracker>();
+        Assert.Same(l.player.gameObject, tracker.player);
         Assert.Same(l.deer.gameObject, tracker.deer);
         Assert.Equal("tracker", Audio.instance.GetComponents<AudioSource>()[2].played.name);
         Scenes.Run(0.05f);

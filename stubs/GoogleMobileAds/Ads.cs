@@ -18,7 +18,6 @@ namespace GoogleMobileAds.Api {
     public enum AdPosition { Top }
 
     public class AdFailedToLoadEventArgs : EventArgs {
-        public string Message;
     }
 
     public class Reward : EventArgs {
@@ -95,7 +94,7 @@ namespace GoogleMobileAds.Api {
         public event EventHandler<Reward> OnAdRewarded;
         public void LoadAd(AdRequest request, string adUnitId) {
             Load(adUnitId, () => OnAdLoaded?.Invoke(this, EventArgs.Empty),
-                () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "no ad unit id" }));
+                () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
         }
 
         // The video plays to its end, so the viewer is rewarded.

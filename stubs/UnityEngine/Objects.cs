@@ -41,9 +41,17 @@ namespace UnityEngine {
         // A copy of the object with its components and their public fields; each copy's Awake runs
         // once all its fields are set. The host keeps prefabs inactive, and a copy is in play.
         public static GameObject Instantiate(GameObject original) {
+            return Instantiate(original, original.transform.position, original.transform.rotation);
+        }
+
+        public static T FindObjectOfType<T>() where T : Component {
+            return Engine.objects.Where(o => o.active).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+        }
+
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
             GameObject copy = new GameObject(original.name) { tag = original.tag, active = false };
-            copy.transform.position = original.transform.position;
-            copy.transform.rotation = original.transform.rotation;
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             foreach (Component c in original.components.Where(c => !(c is Transform))) {
                 Component added = copy.AddComponent(c.GetType());
                 foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
@@ -53,17 +61,6 @@ namespace UnityEngine {
             copy.SetActive(true);
             return copy;
         }
-
-        public static T FindObjectOfType<T>() where T : Component {
-            return Engine.objects.Where(o => o.active).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
-        }
-
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
-            GameObject copy = Instantiate(original);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            return copy;
-        }
     }
 
     public class GameObject : Object {
@@ -71,7 +68,6 @@ namespace UnityEngine {
         internal bool active = true, kept;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
 
         public GameObject(string name = "GameObject") {
@@ -128,7 +124,6 @@ namespace UnityEngine {
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() where T : Component {
             return gameObject.GetComponent<T>();
