@@ -93,7 +93,7 @@ public class Ads : MonoBehaviour {
     }
 
     public void RequestRewardedAd() {
-        // loading blocks repeat requests until a reward or failure clears it.
+        // loading blocks repeat requests until a reward, a failure or a close clears it.
         if (!loading) {
             loading = true;
             Interface.instance.Loading(true);
@@ -104,10 +104,14 @@ public class Ads : MonoBehaviour {
             Debug.Log("request ad");
             rewardBasedVideo.LoadAd(request, adUnitId);
 
-            // Handlers are added on every request to the shared RewardBasedVideoAd.Instance, so
-            // they accumulate across requests.
+            // The shared RewardBasedVideoAd.Instance keeps its handlers across requests and
+            // scenes, so each is added once and removed in OnDestroy.
+            rewardBasedVideo.OnAdLoaded -= ShowRewardedAd;
             rewardBasedVideo.OnAdLoaded += ShowRewardedAd;
+            rewardBasedVideo.OnAdFailedToLoad -= FailRewardedAd;
             rewardBasedVideo.OnAdFailedToLoad += FailRewardedAd;
+            rewardBasedVideo.OnAdClosed -= CloseRewardedAd;
+            rewardBasedVideo.OnAdClosed += CloseRewardedAd;
         }
     }
 
@@ -121,6 +125,7 @@ public class Ads : MonoBehaviour {
     public void ShowRewardedAd(object sender, EventArgs args) {
         if (rewardBasedVideo.IsLoaded()) {
             Debug.Log("rewarded loaded");
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
             rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
             rewardBasedVideo.Show();
         }
@@ -130,5 +135,20 @@ public class Ads : MonoBehaviour {
         GameController.instance.reward = true;
         Interface.instance.Loading(false);
         loading = false;
+    }
+
+    // Closed with or without the reward: the loading ends and a new request can be made.
+    public void CloseRewardedAd(object sender, EventArgs args) {
+        Interface.instance.Loading(false);
+        loading = false;
+    }
+
+    void OnDestroy() {
+        if (rewardBasedVideo != null) {
+            rewardBasedVideo.OnAdLoaded -= ShowRewardedAd;
+            rewardBasedVideo.OnAdFailedToLoad -= FailRewardedAd;
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed -= CloseRewardedAd;
+        }
     }
 }

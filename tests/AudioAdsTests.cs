@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -74,6 +76,25 @@ public class AudioAdsTests : EngineTest {
         Engine.Frame(0.05f);
         Assert.False(l.ui.loading.activeSelf);
         Assert.Equal(59.95f, l.game.cDayTime, 3);
+    }
+
+    [Fact]
+    public void RewardedVideoClosedEarlyEndsLoadingWithoutRewardAndHandlersAreAddedOnce() {
+        LevelScene l = Level();
+        Scenes.Run(2);
+        l.ads.rewardedId = "rewarded";
+        RewardBasedVideoAd.Instance.closedEarly = true;
+        l.ads.RequestRewardedAd();
+        Engine.Frame(0.05f);
+        Assert.False(l.ui.loading.activeSelf);
+        Assert.True(l.game.cDayTime < 58);
+        l.ads.RequestRewardedAd();
+        Assert.True(l.ui.loading.activeSelf);
+        Engine.Frame(0.05f);
+        Func<int> loadedHandlers = () => ((Delegate)typeof(RewardBasedVideoAd).GetField("OnAdLoaded", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(RewardBasedVideoAd.Instance))?.GetInvocationList().Length ?? 0;
+        Assert.Equal(1, loadedHandlers());
+        SceneManager.LoadScene("level2");
+        Assert.Equal(0, loadedHandlers());
     }
 
     [Fact]

@@ -13,6 +13,7 @@ public abstract class EngineTest {
         CnInputManager.buttons.Clear();
         BannerView.live.Clear();
         InterstitialAd.shown = 0;
+        RewardBasedVideoAd.Instance.closedEarly = false;
     }
 
     // A level whose day has started, as the intro's animation event starts it.

@@ -92,15 +92,22 @@ namespace GoogleMobileAds.Api {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        // The host sets it for a viewer who closes the video before its end.
+        public bool closedEarly;
+
         public void LoadAd(AdRequest request, string adUnitId) {
             Load(adUnitId, () => OnAdLoaded?.Invoke(this, EventArgs.Empty),
                 () => OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs()));
         }
 
-        // The video plays to its end, so the viewer is rewarded.
+        // A video played to its end rewards the viewer; then it is closed.
         public void Show() {
             if (TakeLoaded()) {
-                OnAdRewarded?.Invoke(this, new Reward());
+                if (!closedEarly) {
+                    OnAdRewarded?.Invoke(this, new Reward());
+                }
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
             }
         }
     }

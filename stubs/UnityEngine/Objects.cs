@@ -22,13 +22,16 @@ namespace UnityEngine {
             return !(a == b);
         }
 
+        // OnDestroy runs once, before the object is gone.
         public static void Destroy(Object obj) {
             if (obj is GameObject go) {
+                go.components.OfType<MonoBehaviour>().Where(b => !b.destroyed).ToList().ForEach(b => b.Call("OnDestroy"));
                 go.destroyed = true;
                 go.components.ForEach(c => c.destroyed = true);
                 Engine.objects.Remove(go);
             }
             else if (obj is Component c) {
+                (c.destroyed ? null : c as MonoBehaviour)?.Call("OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
