@@ -32,10 +32,9 @@ public class CameraFollow : MonoBehaviour
     }
 
     public void MoveToPlayer(){
-        Vector3 p = new Vector3(0, 0, -1);
         // The offset is 1.2 units along the camera's current backward axis, fixed at this moment;
         // later rotation does not change it.
-        offset = (transform.rotation * p)*1.2f;
+        offset = (transform.rotation * Vector3.back)*1.2f;
         moved = true;
     }
 

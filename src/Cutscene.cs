@@ -90,15 +90,13 @@ public class Cutscene : MonoBehaviour
         Vector3 wayPointDir = point.transform.position - player.transform.position;
         // y is zeroed so the facing stays level when waypoints differ in height.
         wayPointDir.y = 0;
-        Vector3 forwardDir = player.transform.rotation * new Vector3(0, 0, 1);
+        Vector3 forwardDir = player.transform.rotation * Vector3.forward;
 
         // Blends the current forward toward the target at a rate of 3 per second, giving a smooth
         // turn.
         Vector3 direction = Vector3.Lerp(forwardDir, wayPointDir, Time.deltaTime*3);
 
-        Quaternion quatText = Quaternion.LookRotation(direction);
-        
-        player.transform.rotation = quatText;
+        player.transform.rotation = Quaternion.LookRotation(direction);
 
         if(Vector3.Distance(player.transform.position, point.transform.position) < 0.1f){
             return 1;

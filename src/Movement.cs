@@ -152,7 +152,7 @@ public class Movement : MonoBehaviour {
 
         if (!GameController.instance.gameOver && GameController.instance.gameInProgress) {
 
-            Vector3 move = new Vector3(0, 0, 0);
+            Vector3 move = Vector3.zero;
 
             float absX = Mathf.Abs(horizontalMove.x);
             float absY = Mathf.Abs(horizontalMove.z);

@@ -25,6 +25,7 @@ namespace UnityEngine {
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
+        public static Vector3 back => new Vector3(0, 0, -1);
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
         internal N.Vector3 Num => new N.Vector3(x, y, z);
