@@ -6,9 +6,9 @@ using UnityEngine;
 public class ResizePerspectiveCamera : MonoBehaviour {
 
     /// <summary>
-    /// true means portrait. It starts false, which matches the landscape FOV read in Awake.
+    /// Starts false, which matches the landscape FOV read in Awake.
     /// </summary>
-    private bool currentOrientation;
+    private bool isPortrait;
 
     private float fov;
 
@@ -21,22 +21,22 @@ public class ResizePerspectiveCamera : MonoBehaviour {
 
     void Landscape() {
         cameraComponent.fieldOfView = fov;
-        currentOrientation = false;
+        isPortrait = false;
     }
 
     void Portrait() {
         cameraComponent.fieldOfView = fov * 2;
-        currentOrientation = true;
+        isPortrait = true;
     }
 
     void Update() {
         if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight) {
-            if (currentOrientation) {
+            if (isPortrait) {
                 Landscape();
             }
         }
         else {
-            if (!currentOrientation) {
+            if (!isPortrait) {
 
                 Portrait();
             }
