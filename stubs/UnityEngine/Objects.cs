@@ -31,7 +31,9 @@ namespace UnityEngine {
                 Engine.objects.Remove(go);
             }
             else if (obj is Component c) {
-                (c.destroyed ? null : c as MonoBehaviour)?.Call("OnDestroy");
+                if (!c.destroyed && c is MonoBehaviour behaviour) {
+                    behaviour.Call("OnDestroy");
+                }
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
